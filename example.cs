@@ -1,0 +1,20 @@
+#:project src
+using MandantenAdministrator.Database.Extensions;
+using Microsoft.SqlServer.Management.Common;
+using Microsoft.SqlServer.Management.Sdk.Sfc;
+using Microsoft.SqlServer.Management.Smo;
+
+// An offline SMO connection stands in for SQL Server.
+var server = new Server(new ServerConnection { ServerVersion = new ServerVersion(int.Parse(args[0]), 0) });
+((ISfcHasConnection)server).ConnectionContext.Mode = SfcConnectionContextMode.Offline;
+server.SetDefaultReweInitFields();
+Console.WriteLine(string.Join("\n", server.GetDefaultInitFields(typeof(Table))));
+try
+{
+    new Database(server, "Mandant").PrefetchReweObjects();
+    Console.WriteLine("no prefetch");
+}
+catch (DisconnectedConnectionException)
+{
+    Console.WriteLine("prefetch asked the server");
+}
