@@ -8,7 +8,7 @@ using Microsoft.SqlServer.Management.Smo;
 var server = new Server(new ServerConnection { ServerVersion = new ServerVersion(int.Parse(args[0]), 0) });
 ((ISfcHasConnection)server).ConnectionContext.Mode = SfcConnectionContextMode.Offline;
 server.SetDefaultReweInitFields();
-Console.WriteLine(string.Join("\n", server.GetDefaultInitFields(typeof(Table))));
+foreach (var field in server.GetDefaultInitFields(typeof(Table))) Console.WriteLine(field);
 try
 {
     new Database(server, "Mandant").PrefetchReweObjects();
