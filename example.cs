@@ -4,7 +4,6 @@ using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Sdk.Sfc;
 using Microsoft.SqlServer.Management.Smo;
 
-// An offline SMO connection stands in for SQL Server.
 var server = new Server(new ServerConnection { ServerVersion = new ServerVersion(int.Parse(args[0]), 0) });
 ((ISfcHasConnection)server).ConnectionContext.Mode = SfcConnectionContextMode.Offline;
 server.SetDefaultReweInitFields();

@@ -6,7 +6,7 @@ using Xunit;
 
 public class ServerExtensionsTests
 {
-    private static Server OfflineServer(int major)
+    static Server OfflineServer(int major)
     {
         var server = new Server(new ServerConnection { ServerVersion = new ServerVersion(major, 0) });
         ((ISfcHasConnection)server).ConnectionContext.Mode = SfcConnectionContextMode.Offline;
